@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class Collision : MonoBehaviour 
+{
+	public static GameObject goRightCollider = null; 
+	public static GameObject goLeftCollider = null;
+}
