@@ -80,6 +80,7 @@ public class VariablesManipulationInterface : MonoBehaviour {
 		VariablesManipulation.bLeapMotion		= leapMotion;
 		VariablesManipulation.bOptitrack 		= optitrack;
 
+		VariablesManipulation.iNbObjects 		= nbObjects;
 		VariablesManipulation.iSizeObjects 		= sizeObjects;
 		VariablesManipulation.sNumPatient 		= numPatient;
 		VariablesManipulation.iTime 			= time;

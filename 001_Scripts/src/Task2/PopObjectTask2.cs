@@ -232,10 +232,9 @@ public class PopObjectTask2 : PopObject
 			Init (_goAreaDestination, true);
 
 			//Instantiate the objects
-			GameObject goObject = null;
 			for(int i = 0; i < goTmpArrayObjectSpawned.Length; i++)
 			{
-				goObject = goTmpArrayObjectSpawned[i];
+				GameObject goObject = goTmpArrayObjectSpawned[i];
 
 				//Check the canSpawn table not be empty
 				if(_alPosCanSpawn.Count == 0) 

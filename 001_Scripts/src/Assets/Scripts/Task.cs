@@ -275,7 +275,7 @@ public abstract class Task : MonoBehaviour
     public int SplitArea()
     {
         int iSplitArea = 0;
-        if(VariablesManipulation.splitArea == 2)
+        if(VariablesManipulation.splitArea == 4)
         {
             iSplitArea = Random.Range(0,4);
         }
@@ -287,7 +287,7 @@ public abstract class Task : MonoBehaviour
         {
             iSplitArea = 1;
         }
-        else if(VariablesManipulation.splitArea == 4)
+        else if(VariablesManipulation.splitArea == 2)
         {
             iSplitArea = 2;
         }

@@ -2,7 +2,7 @@
 using UnityEngine;
 using UnityEditor;
 
-[CustomEditor(typeof(VariablesManipulation))]
+[CustomEditor(typeof(VariablesManipulationInterface))]
 public class VariablesManipulationInspector : Editor
 {
     public void OnEnable()
@@ -18,7 +18,7 @@ public class VariablesManipulationInspector : Editor
 		/** Background **/
 		EditorGUILayout.LabelField("Background");
 		script.backgroundType = (VariablesManipulationInterface.backgroundTypes)EditorGUILayout.EnumPopup("        Type de fond", script.backgroundType);
-        if (script.backgroundType == VariablesManipulationInterface.backgroundTypes.closeWall)
+        if (script.backgroundType == VariablesManipulationInterface.backgroundTypes.Grid)
         	script.interval = EditorGUILayout.FloatField("        Intervale", script.interval);
 
         /** Light **/
@@ -35,14 +35,14 @@ public class VariablesManipulationInspector : Editor
         /** Selection **/
         EditorGUILayout.LabelField("Selection");
         script.selectionType = (VariablesManipulationInterface.selectionTypes)EditorGUILayout.EnumPopup("        Type de sélection", script.selectionType);
-        if (script.selectionType == VariablesManipulationInterface.selectionTypes.liftObject)
+        if (script.selectionType == VariablesManipulationInterface.selectionTypes.Raycasting)
         	script.withLigthRay = EditorGUILayout.Toggle("        Light ray", script.withLigthRay);
 
         /** Object Attachement **/
         EditorGUILayout.LabelField("Object attachement");
-        if (script.selectionType == VariablesManipulationInterface.selectionTypes.raycast)
+        if (script.selectionType == VariablesManipulationInterface.selectionTypes.Raycasting)
         {
-            script.objectAttachement = VariablesManipulationInterface.objectAttachements.attachToHand;
+            script.objectAttachement = VariablesManipulationInterface.objectAttachements.AttachToHand;
             EditorGUILayout.LabelField("                                AttachToHand");
         }
         else
@@ -61,11 +61,11 @@ public class VariablesManipulationInspector : Editor
         /** Release **/
         EditorGUILayout.LabelField("Release");
         script.release = (VariablesManipulationInterface.releases)EditorGUILayout.EnumPopup(" ", script.release);
-        if (script.release == VariablesManipulationInterface.releases.automatic)
+        if (script.release == VariablesManipulationInterface.releases.Auto)
         	script.autoRelease = (VariablesManipulationInterface.autoReleases)EditorGUILayout.EnumPopup(" ", script.autoRelease);
-        else if (script.release == VariablesManipulationInterface.releases.controlled)
+        else if (script.release == VariablesManipulationInterface.releases.Controlled)
         	script.controlledRelease = (VariablesManipulationInterface.controlledReleases)EditorGUILayout.EnumPopup(" ", script.controlledRelease);
-        else if (script.release == VariablesManipulationInterface.releases.naturalistic)
+        else if (script.release == VariablesManipulationInterface.releases.Naturalistic)
         	script.naturalisticRelease = (VariablesManipulationInterface.naturalisticReleases)EditorGUILayout.EnumPopup(" ", script.naturalisticRelease);
 
         /** Interacteurs **/

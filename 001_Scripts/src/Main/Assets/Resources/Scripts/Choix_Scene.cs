@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ActionConfiguration;
 using Leap;
 
 public class Choix_Scene : MonoBehaviour {
