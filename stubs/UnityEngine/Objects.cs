@@ -297,10 +297,16 @@ namespace UnityEngine
 			return Active().SelectMany(o => o.components.ToList()).Where(c => !c._destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled));
 		}
 
-		public static void Load(string level)
+		// destroys every object of the scene
+		public static void Close()
 		{
 			foreach (GameObject o in objects.ToList()) if (o.transform.parent == null) DestroyNow(o);
 			objects.Clear();
+		}
+
+		public static void Load(string level)
+		{
+			Close();
 			coroutines.Clear();
 			Physics.Clear();
 			Application.loadedLevelName = level;
@@ -331,7 +337,8 @@ namespace UnityEngine
 			destroyLater.Clear();
 			Time.time += Time.deltaTime;
 			frameCount++;
-			if (Application._levelToLoad != null)
+			if (Application.isQuitting) Close();
+			else if (Application._levelToLoad != null)
 			{
 				string level = Application._levelToLoad;
 				Application._levelToLoad = null;
