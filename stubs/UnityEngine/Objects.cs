@@ -321,7 +321,7 @@ namespace UnityEngine
 			Input.NextFrame();
 			Physics.Step();
 			List<Component> toStart;
-			while ((toStart = Behaviours().Where(c => !c._started).ToList()).Count > 0)
+			while ((toStart = Behaviours().Where(c => !c._started && !DestroyPending(c.transform)).ToList()).Count > 0)
 				foreach (Component c in toStart) { c._started = true; Send(c, "Start"); }
 			foreach (Component c in Behaviours().ToList()) Send(c, "Update");
 			foreach (Coroutine co in coroutines.ToList())
@@ -344,6 +344,12 @@ namespace UnityEngine
 				Application._levelToLoad = null;
 				Load(level);
 			}
+		}
+
+		// an object destroyed at the end of this frame never starts
+		static bool DestroyPending(Transform t)
+		{
+			return t != null && (destroyLater.Contains(t.gameObject) || DestroyPending(t.parent));
 		}
 
 		internal static void DestroyNow(Object o)

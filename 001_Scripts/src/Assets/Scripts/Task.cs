@@ -404,12 +404,12 @@ public abstract class Task : MonoBehaviour
         //autoriser is false when we want data to recorded
         autoriser = false;
 
-        if (!IsFileReady("LeftHandPosition.txt"))
+        if (!IsFileReady("LeftHandPosition.txt") && GameObject.Find("Left Hand"))
         {
             GameObject.Find("Left Hand").GetComponent<SavePosition>().verifFermSauvg();
         }
 
-        using (System.IO.StreamReader sr = new System.IO.StreamReader("LeftHandPosition.txt"))
+        if (System.IO.File.Exists("LeftHandPosition.txt")) using (System.IO.StreamReader sr = new System.IO.StreamReader("LeftHandPosition.txt"))
         {
             string line;
             
@@ -428,12 +428,12 @@ public abstract class Task : MonoBehaviour
         VariablesManipulation.AddData(string.Empty);
         VariablesManipulation.AddData("Time(s);X;Y;Z;");
 
-        if (!IsFileReady("RightHandPosition.txt"))
+        if (!IsFileReady("RightHandPosition.txt") && GameObject.Find("Right Hand"))
         {
             GameObject.Find("Right Hand").GetComponent<SavePosition>().verifFermSauvg();
         }
 
-        using (System.IO.StreamReader sr = new System.IO.StreamReader("RightHandPosition.txt"))
+        if (System.IO.File.Exists("RightHandPosition.txt")) using (System.IO.StreamReader sr = new System.IO.StreamReader("RightHandPosition.txt"))
         {
             string line;
             // Read lines from the file until the end of the file is reached.
