@@ -184,11 +184,12 @@ public class JobTests
 	[Fact]
 	public void BackgroundsShadowsAndAvatarFollowTheConfiguration()
 	{
-		Session s = new Session().Run(Task1("click 500 80\nclick 380 345\nclick 600 505\nclick 500 540\ntype 5\nclick 400 620\n") + "objects\n");
+		Session s = new Session().Run(Task1("click 500 80\nclick 380 345\nclick 600 505\nclick 500 540\ntype 5\nclick 400 620\n") + "objects\nhydra right -250 50 -50 BUMPER\nwait 10\n");
 		Assert.Contains("GridFloor", s.Output);
 		Assert.DoesNotContain("ShadowObject", s.Output);
 		Assert.Contains("Hand(Clone)", s.Output);
 		Assert.DoesNotContain("Left Hand", s.Output);
+		Assert.Equal("Task1", s.Csv[0]);
 		Assert.Contains("Table(Clone)", new Session().Run(Task1("click 600 80\n") + "objects\n").Output);
 	}
 
