@@ -91,25 +91,25 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
 
+		// Euler angles (degrees) of the rotation that turns the axes to forward f, right r and up u
+		static Vector3 Angles(Vector3 f, Vector3 r, Vector3 u)
+		{
+			return new Vector3((float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)), (float)Math.Atan2(f.x, f.z), (float)Math.Atan2(r.y, u.y)) * Mathf.Rad2Deg;
+		}
+
 		public Vector3 eulerAngles
 		{
 			get
 			{
-				Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
-				float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1));
-				float ey = (float)Math.Atan2(f.x, f.z);
-				float ez = (float)Math.Atan2(r.y, u.y);
-				return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360), Mathf.Repeat(ey * Mathf.Rad2Deg, 360), Mathf.Repeat(ez * Mathf.Rad2Deg, 360));
+				Vector3 e = Angles(this * Vector3.forward, this * Vector3.right, this * Vector3.up);
+				return new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360));
 			}
 		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
-			Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized, u = Vector3.Cross(f, r);
-			float ey = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg;
-			float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
-			float ez = (float)Math.Atan2(r.y, u.y) * Mathf.Rad2Deg;
-			return Euler(ex, ey, ez);
+			Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
+			return Euler(Angles(f, r, Vector3.Cross(f, r)));
 		}
 
 		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
