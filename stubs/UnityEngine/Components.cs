@@ -83,7 +83,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public RigidbodyConstraints constraints;
-		public bool isKinematic, useGravity = true;
 	}
 
 	// Every collider's volume is its object's unit box, scaled and turned with it

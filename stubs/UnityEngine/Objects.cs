@@ -59,7 +59,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { _active = value; }
 
@@ -87,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : class { return components.FirstOrDefault(c => c is T && !c._destroyed) as T; }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c._destroyed); }
 		public T[] GetComponents<T>() where T : class { return components.Where(c => c is T && !c._destroyed).Cast<T>().ToArray(); }
 		public T GetComponentInChildren<T>() where T : class
 		{
@@ -194,7 +192,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public int childCount { get { return children.Count; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
