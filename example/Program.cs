@@ -31,8 +31,7 @@ public static class Program
 			try { Command(a, line.Split('#')[0].Trim()); }
 			catch (Exception e) { Debug.LogError(line + ": " + e.Message); }
 		}
-		Application.Quit();
-		Scene.Close();
+		Scene.Quit();
 	}
 
 	static float F(string s) { return float.Parse(s, Inv); }
@@ -48,7 +47,11 @@ public static class Program
 		switch (a[0])
 		{
 			case "seed": UnityEngine.Random.seed = int.Parse(a[1]); break;
-			case "load": Application.LoadLevel(a[1]); Frames(1); break;
+			case "load":
+				Application.LoadLevel(a[1]);
+				Frames(1);
+				if (a.Length > 2 && a[2] == "presets") Presets(a[1]);
+				break;
 			case "wait": Frames(int.Parse(a[1])); break;
 			case "key":
 				int n = a.Length > 2 ? int.Parse(a[2]) : 1;
@@ -90,6 +93,17 @@ public static class Program
 			case "inspect": Inspect(a.Length > 2 ? line.Substring(8, line.LastIndexOf(' ') - 8).Trim() : null, a.Length > 2 ? a[a.Length - 1] : null); break;
 			default: Debug.LogError("unknown command " + a[0]); break;
 		}
+	}
+
+	// The scene holds a copy of the presets, which names that scene (or its scripts go to the scene it names):
+	// its Awake copies them before the scene's scripts start
+	static void Presets(string scene)
+	{
+		VariablesManipulationInterface presets = _presets.GetComponent<VariablesManipulationInterface>();
+		string sceneName = presets.sceneName;
+		presets.sceneName = scene;
+		UnityEngine.Object.Instantiate(_presets);
+		presets.sceneName = sceneName;
 	}
 
 	// Shows the inspector of the presets, as the editor finds it by its CustomEditor attribute

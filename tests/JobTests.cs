@@ -101,10 +101,13 @@ public class JobTests
 	public void Task5EndsWhenTheObjectReachesTheEnd()
 	{
 		Session s = new Session().Run("key LeftArrow\nwait 105\nkey LeftArrow\nwait 105\nkey Return\nwait 1\nclick 500 380\ntype 50\nkey Return\nwait 2\n" + Session.Start
-			+ "hydra right -200 50 0\nwait 2\nhydra right -200 50 0 TRIGGER\nwait 2\nobjects\nhydra right 200 50 0 TRIGGER\nwait 2\nhydra right 200 50 0\nwait 3\n");
+			+ "hydra right -200 50 0\nwait 2\nhydra right -200 50 0 TRIGGER\nwait 2\nhydra right 200 50 0 TRIGGER\nwait 2\nobjects\nhydra right 200 50 0\nwait 3\n");
+		string held = s.Output.Substring(0, s.Output.IndexOf("End tag="));
+		Assert.Contains("Object tag=ElementSpawn pos=(0.200, 0.100, 0.090)", s.Output);
 		Assert.Contains("End tag=Untagged pos=(0.200, 0.100, 0.090)", s.Output);
-		Assert.Contains("collIN", s.Output);
+		Assert.DoesNotContain("You Won !", held);
 		Assert.Equal("Task5", s.Csv[0]);
+		Assert.Contains(s.Csv, l => l.EndsWith(";0.2;0.05;0;"));
 	}
 
 	[Fact]
@@ -152,20 +155,13 @@ public class JobTests
 		Assert.DoesNotContain("Object_0", s.Output);
 	}
 
-	static void KinectTask1()
-	{
-		VariablesManipulation.sSceneName = VariablesManipulation.sTaskName = "Task1";
-		VariablesManipulation.bOptitrack = VariablesManipulation.bLeftHand = VariablesManipulation.bRightHand = true;
-		VariablesManipulation.iNbCube = 1;
-		VariablesManipulation.iSizeObjects = 10;
-		VariablesManipulation.fSensitivity = 1;
-		UnityEngine.Random.seed = 1;
-	}
-
 	[Fact]
 	public void KinectHandsFollowTheBodyAndStart()
 	{
-		Session s = new Session().Run("load Task1\nwait 1\nkinect left -0.4 0.1 0.4 lasso\nkinect right 0.4 0.1 0.4 lasso\nwait 1\nkinect right -0.25 0.05 -0.05 closed\nwait 3\nobjects\n", KinectTask1);
+		// the screen keeps the Kinect toggle off below Windows 8: the prefs have it on (0), the Hydra and Leap off (1)
+		Session s = new Session();
+		File.WriteAllText(Path.Combine(s.Dir, "PlayerPrefs.txt"), "optitrack\tint\t0\nrazerHydra\tint\t1\nleapMotion\tint\t1\n");
+		s.Run(Task1() + "kinect left -0.4 0.1 0.4 lasso\nkinect right 0.4 0.1 0.4 lasso\nwait 1\nscreen\nkinect right -0.25 0.05 -0.05 closed\nwait 3\nobjects\n");
 		Assert.Contains("GOKinect", s.Output);
 		Assert.Contains("Right Hand tag=RightHand pos=(-0.250, 0.050, -0.050)", s.Output);
 		Assert.DoesNotContain("Object_0", s.Output);
@@ -194,12 +190,16 @@ public class JobTests
 	}
 
 	[Fact]
-	public void InspectorShowsThePresetsAndWritesAnAnswerBack()
+	public void InspectorEditsThePresetsThatBuildTheSceneHoldingThem()
 	{
-		Session s = new Session().Run("inspect\ninspect Type de fond Grid\ninspect\n");
+		Session s = new Session().Run("inspect\ninspect Type de fond Grid\ninspect\ninspect Type d'avatar NaturalistHand\ninspect Razer Hydra True\nload Task1 presets\nwait 1\nobjects\n");
 		string[] passes = s.Output.Split(new[] { "Background\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 		Assert.DoesNotContain("Intervale", passes[0]);
 		Assert.Contains("Type de fond: Grid", passes[1]);
 		Assert.Contains("Intervale: 1", passes[2]);
+		Assert.Contains("GridFloor", s.Output);
+		Assert.Contains("Hand(Clone)", s.Output);
+		Assert.Contains("SixenseInput tag", s.Output);
 	}
+
 }

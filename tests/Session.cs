@@ -14,24 +14,22 @@ public class Session : MarshalByRefObject
 
 	public Session() { Directory.CreateDirectory(Dir); }
 
-	string RunHere(string dir, string script, Action setup)
+	string RunHere(string dir, string script)
 	{
 		Directory.SetCurrentDirectory(dir);
 		StringWriter output = new StringWriter();
 		UnityEngine.Debug.output = output;
-		if (setup != null) setup();
 		Program.Run(new StringReader(script));
 		return output.ToString();
 	}
 
-	// setup runs in the program before the script: a static method only
-	public Session Run(string script, Action setup = null)
+	public Session Run(string script)
 	{
 		AppDomain domain = AppDomain.CreateDomain("session", null, AppDomain.CurrentDomain.SetupInformation);
 		try
 		{
 			Session inner = (Session)domain.CreateInstanceAndUnwrap(typeof(Session).Assembly.FullName, typeof(Session).FullName);
-			Output = inner.RunHere(Dir, script, setup);
+			Output = inner.RunHere(Dir, script);
 		}
 		finally { AppDomain.Unload(domain); }
 		return this;

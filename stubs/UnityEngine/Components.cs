@@ -199,18 +199,14 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string _levelToLoad;
+		internal static bool _quit;
 		public static string loadedLevelName;
 		public static bool runInBackground, isQuitting;
 
 		public static void LoadLevel(string name) { _levelToLoad = name; }
 
-		public static void Quit()
-		{
-			if (isQuitting) return;
-			foreach (GameObject o in Scene.Active()) o.SendMessage("OnApplicationQuit", null);
-			PlayerPrefs.Save();
-			isQuitting = true;
-		}
+		// Unity quits after the frame (Scene.Quit)
+		public static void Quit() { _quit = true; }
 	}
 
 	public static class Screen

@@ -312,14 +312,14 @@ namespace UnityEngine
 			else Debug.LogError("Level '" + level + "' couldn't be loaded");
 		}
 
-		// One frame: triggers, Start, Update, coroutines, LateUpdate, OnGUI, then destroys and level load
+		// One frame: Start, triggers, Update, coroutines, LateUpdate, OnGUI, then destroys and quit or level load
 		public static void Frame()
 		{
 			Input.NextFrame();
-			Physics.Step();
 			List<Component> toStart;
 			while ((toStart = Behaviours().Where(c => !c._started && !DestroyPending(c.transform)).ToList()).Count > 0)
 				foreach (Component c in toStart) { c._started = true; Send(c, "Start"); }
+			Physics.Step();
 			foreach (Component c in Behaviours().ToList()) Send(c, "Update");
 			foreach (Coroutine co in coroutines.ToList())
 			{
@@ -334,13 +334,23 @@ namespace UnityEngine
 			destroyLater.Clear();
 			Time.time += Time.deltaTime;
 			frameCount++;
-			if (Application.isQuitting) Close();
+			if (Application._quit) Quit();
 			else if (Application._levelToLoad != null)
 			{
 				string level = Application._levelToLoad;
 				Application._levelToLoad = null;
 				Load(level);
 			}
+		}
+
+		// Quits as Unity does after the frame: OnApplicationQuit, PlayerPrefs saved, the scene closed
+		public static void Quit()
+		{
+			if (Application.isQuitting) return;
+			foreach (GameObject o in Active()) o.SendMessage("OnApplicationQuit", null);
+			PlayerPrefs.Save();
+			Application.isQuitting = true;
+			Close();
 		}
 
 		// an object destroyed at the end of this frame never starts
