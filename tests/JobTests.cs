@@ -93,7 +93,9 @@ public class JobTests
 		Assert.Contains("protoKey tag=Untagged pos=(0.006, 0.095, 0.110)", s.Output);
 		Assert.Contains("You Won !", s.Output);
 		Assert.Equal("Task4", s.Csv[0]);
-		s = new Session().Run(Task4 + Session.Start + "hydra right 6 95 50\nwait 2\nhydra right 6 95 50 TRIGGER\nwait 2\nhydra right 6 95 200 TRIGGER\nwait 2\nhydra right 6 95 200\nwait 3\n");
+		// the hand turns the key 45 degrees: refused in the lock until it is taken again straight
+		s = new Session().Run(Task4 + Session.Start + "hydra right 6 95 50 rot 45 0 0\nwait 2\nhydra right 6 95 50 rot 45 0 0 TRIGGER\nwait 2\nhydra right 6 95 200 rot 45 0 0 TRIGGER\nwait 2\nhydra right 6 95 200 rot 45 0 0\nwait 3\nobjects\nhydra right 6 95 200 TRIGGER\nwait 2\nhydra right 6 95 200\nwait 3\n");
+		Assert.DoesNotContain("You Won !", s.Output.Substring(0, s.Output.IndexOf("protoKey tag=")));
 		Assert.Equal("Task4", s.Csv[0]);
 	}
 
@@ -113,11 +115,11 @@ public class JobTests
 	[Fact]
 	public void Task6WalksThroughEachRedTarget()
 	{
-		string script = "seed 5\nkey LeftArrow\nwait 105\nkey Return\nwait 1\nclick 500 380\ntype 4\nclick 500 495\ntype 100\nclick 600 1045\nkey Return\nwait 2\n" + Session.Start + "hydra right 0 300 100\nwait 2\nhydra right 0 300 100 TRIGGER\nwait 2\n";
-		foreach (string p in new[] { "0 425", "125 300", "0 175", "-125 300" })
+		string script = "seed 5\nkey LeftArrow\nwait 105\nkey Return\nwait 1\nclick 500 380\ntype 6\nclick 500 495\ntype 100\nclick 600 1045\nkey Return\nwait 2\n" + Session.Start + "hydra right 0 300 100\nwait 2\nhydra right 0 300 100 TRIGGER\nwait 2\n";
+		foreach (string p in new[] { "63 408", "125 300", "63 192", "-63 192", "-125 300", "-63 408" })
 			script += "hydra right " + p + " 100 TRIGGER\nwait 3\n";
 		Session s = new Session().Run(script + "hydra right 0 0 0\nwait 3\n");
-		Assert.Equal(4, s.Output.Split('\n').Count(l => l == "sent !"));
+		Assert.Equal(6, s.Output.Split('\n').Count(l => l == "sent !"));
 		Assert.Equal("Task6", s.Csv[0]);
 	}
 
@@ -202,4 +204,13 @@ public class JobTests
 		Assert.Contains("SixenseInput tag", s.Output);
 	}
 
+	[Fact]
+	public void EscapeQuitsAfterTheFrameAndItsTracesReachNoHandNotInUse()
+	{
+		Session s = new Session().Run(Task1() + Session.Start + "wait 4\nkey Escape\n");
+		Assert.DoesNotContain("closed TextWriter", s.Output);
+		s.Run("seed 1\n" + Session.Pick(0) + "click 550 625\nkey Return\nwait 2\nhydra left -400 100 400 BUMPER\nwait 1\nhydra left -250 50 -50\nwait 10\n");
+		Assert.Contains(";Right Hand;False", s.Csv);
+		Assert.Equal("", s.Csv[System.Array.LastIndexOf(s.Csv, ";Time(s);X;Y;Z;") + 1]);
+	}
 }

@@ -409,7 +409,7 @@ public abstract class Task : MonoBehaviour
             GameObject.Find("Left Hand").GetComponent<SavePosition>().verifFermSauvg();
         }
 
-        if (System.IO.File.Exists("LeftHandPosition.txt")) using (System.IO.StreamReader sr = new System.IO.StreamReader("LeftHandPosition.txt"))
+        if (VariablesManipulation.bLeftHand && System.IO.File.Exists("LeftHandPosition.txt")) using (System.IO.StreamReader sr = new System.IO.StreamReader("LeftHandPosition.txt"))
         {
             string line;
             
@@ -433,7 +433,7 @@ public abstract class Task : MonoBehaviour
             GameObject.Find("Right Hand").GetComponent<SavePosition>().verifFermSauvg();
         }
 
-        if (System.IO.File.Exists("RightHandPosition.txt")) using (System.IO.StreamReader sr = new System.IO.StreamReader("RightHandPosition.txt"))
+        if (VariablesManipulation.bRightHand && System.IO.File.Exists("RightHandPosition.txt")) using (System.IO.StreamReader sr = new System.IO.StreamReader("RightHandPosition.txt"))
         {
             string line;
             // Read lines from the file until the end of the file is reached.

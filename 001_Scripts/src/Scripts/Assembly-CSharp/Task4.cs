@@ -171,11 +171,11 @@ public class Task4 : Task {
                 {
                     if (protoKeyObj.transform.position.z > targetPosS.z && protoKeyObj.transform.position.z < targetPosE.z) //POSITION Z
                     {
-                        if (protoKeyObj.transform.rotation.x > targetRotS.x || protoKeyObj.transform.rotation.x < targetRotE.x) //ROTATION X
+                        if (protoKeyObj.transform.eulerAngles.x > targetRotS.x || protoKeyObj.transform.eulerAngles.x < targetRotE.x) //ROTATION X
                         {
-                            if (protoKeyObj.transform.rotation.y > targetRotS.y || protoKeyObj.transform.rotation.y < targetRotE.y) //ROTATION Y
+                            if (protoKeyObj.transform.eulerAngles.y > targetRotS.y || protoKeyObj.transform.eulerAngles.y < targetRotE.y) //ROTATION Y
                             {
-                                if (protoKeyObj.transform.rotation.z > targetRotS.z || protoKeyObj.transform.rotation.z < targetRotE.z) //ROTATION Z
+                                if (protoKeyObj.transform.eulerAngles.z > targetRotS.z || protoKeyObj.transform.eulerAngles.z < targetRotE.z) //ROTATION Z
                                 {
                                     Debug.Log("You Won !");
                                     return true;

@@ -141,7 +141,7 @@ public class Task6 : Task {
                     Destroy(tabSpheres[currentSphere]);
                     do
                     {
-                        currentSphere = (currentSphere + tabSpheres.Length / 2+ 1) % tabSpheres.Length;
+                        currentSphere = (currentSphere + tabSpheres.Length / 2+ 1 + (tabSpheres.Length % 4 == 2 ? 1 : 0)) % tabSpheres.Length;
                     } while (tabSpheres[currentSphere] == null); //on change de sphére cible
                     tabSpheres[currentSphere].renderer.material.color = new Color(0.47058824f, 0.0f, 0.0f);
                     objectArrived = false;
