@@ -48,6 +48,9 @@ public class JobTests
 		Session s = new Session().Run(Task1("click 600 700\n") + Session.Start + "hydra right -250 50 -400\nwait 3\nobjects\n");
 		Assert.Contains("Laser(Clone)", s.Output);
 		Assert.DoesNotContain("Object_0", s.Output);
+		// seed 17 puts the second cube right behind the first: the ray goes on to it once the first is gone
+		s = new Session().Run("seed 17\n" + Session.Pick(0) + "click 600 700\nclick 530 970\ntype 2\nkey Return\nwait 2\n" + Session.Start + "hydra right 150 50 -700\nwait 6\nobjects\n");
+		Assert.DoesNotContain("Object_", s.Output);
 	}
 
 	[Fact]
@@ -63,12 +66,14 @@ public class JobTests
 	public void Task2PlacesEachObjectOnItsOutline()
 	{
 		string script = "seed 3\n" + Session.Pick(1) + "click 530 970\ntype 2\nkey Return\nwait 2\n" + Session.Start;
-		foreach (string[] m in new[] { new[] { "-250 50 450", "50 50 -150" }, new[] { "350 50 350", "-250 50 -250" } })
+		foreach (string[] m in new[] { new[] { "-250 50 450", "50 50 -150 rot 0 -2 0" }, new[] { "350 50 350", "-250 50 -250 rot 0 -2 0" } })
 			script += "hydra right " + m[0] + "\nwait 2\nhydra right " + m[0] + " TRIGGER\nwait 2\nhydra right " + m[1] + " TRIGGER\nwait 2\nhydra right " + m[1] + "\nwait 1\nhydra right " + m[1] + " BUMPER\nwait 2\nhydra right 0 300 0\nwait 1\n";
 		Session s = new Session().Run(script + "wait 5\n");
 		Assert.Equal("Task2", s.Csv[0]);
-		Assert.Contains(";Delta Z of Object_0;0", s.Csv);
-		Assert.Contains(";Delta X of Object_1;0", s.Csv);
+		Assert.Contains(";Position Delta Z of Object_0;0", s.Csv);
+		Assert.Contains(";Position Delta X of Object_1;0", s.Csv);
+		// the hand turned to 358 degrees puts the object 2 degrees from its outline at 0
+		Assert.Contains(";Orientation Delta Y of Object_0;2", s.Csv);
 	}
 
 	[Fact]
@@ -116,11 +121,14 @@ public class JobTests
 	public void Task6WalksThroughEachRedTarget()
 	{
 		string script = "seed 5\nkey LeftArrow\nwait 105\nkey Return\nwait 1\nclick 500 380\ntype 6\nclick 500 495\ntype 100\nclick 600 1045\nkey Return\nwait 2\n" + Session.Start + "hydra right 0 300 100\nwait 2\nhydra right 0 300 100 TRIGGER\nwait 2\n";
-		foreach (string p in new[] { "63 408", "125 300", "63 192", "-63 192", "-125 300", "-63 408" })
+		foreach (string p in new[] { "-63 408", "63 408", "125 300", "63 192", "-63 192", "-125 300" })
 			script += "hydra right " + p + " 100 TRIGGER\nwait 3\n";
 		Session s = new Session().Run(script + "hydra right 0 0 0\nwait 3\n");
 		Assert.Equal(6, s.Output.Split('\n').Count(l => l == "sent !"));
 		Assert.Equal("Task6", s.Csv[0]);
+		// with no prefs saved, the screen starts at 8 spheres
+		s = new Session().Run("key LeftArrow\nwait 105\nkey Return\nwait 1\nkey Return\nwait 2\nobjects\n");
+		Assert.Equal(8, s.Output.Split('\n').Count(l => l.StartsWith("Object(Clone)")));
 	}
 
 	[Fact]
@@ -137,6 +145,9 @@ public class JobTests
 		Assert.Contains("FIN DE LA TACHE", s.Output);
 		Assert.Contains(";Time;1", s.Csv);
 		Assert.Contains("Change with -> or <- and press Enter", s.Output);
+		// the cube left by that run does not keep the next run from ending
+		s = new Session().Run(Task1("click 500 1265\ntype 1\n") + Session.Start + "wait 320\nscreen\n" + Task1("click 500 1265\ntype 0\n") + Session.Start + Touch + "screen\n");
+		Assert.Contains("FIN DE LA TACHE", s.Output.Substring(s.Output.LastIndexOf("Change with")));
 	}
 
 	[Fact]

@@ -171,6 +171,12 @@ namespace UnityEngine
 			float r = t - (float)Math.Floor(t / length) * length;
 			return r >= length - 1e-4f ? 0 : r;
 		}
+		// the shortest signed turn from a to b, in degrees
+		public static float DeltaAngle(float a, float b)
+		{
+			float d = Repeat(b - a, 360);
+			return d > 180 ? d - 360 : d;
+		}
 	}
 
 	public static class Random

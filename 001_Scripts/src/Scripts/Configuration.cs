@@ -300,7 +300,7 @@ public class Configuration : MonoBehaviour
             catch (Exception e)
             {
                 Debug.Log(e);
-                VariablesManipulation.task6SizeSpheres = 8;
+                VariablesManipulation.task6SizeSpheres = 100;
             }
 
             GUI.enabled = true;

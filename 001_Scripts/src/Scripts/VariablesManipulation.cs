@@ -109,10 +109,16 @@ public class VariablesManipulation {
 
 	public static void GetPlayerPrefs() 
 	{
-		fInterval 								= PlayerPrefs.GetFloat("interval");
+		if(PlayerPrefs.HasKey("interval"))
+			fInterval 							= PlayerPrefs.GetFloat("interval");
+		else fInterval 							= 1.0f;
 		task5Distance 							= PlayerPrefs.GetInt("distance");
-		task6NbSpheres							= PlayerPrefs.GetInt("spheres");
-		task6SizeSpheres						= PlayerPrefs.GetInt("sizesphere");
+		if(PlayerPrefs.HasKey("spheres"))
+			task6NbSpheres						= PlayerPrefs.GetInt("spheres");
+		else task6NbSpheres						= 8;
+		if(PlayerPrefs.HasKey("sizesphere"))
+			task6SizeSpheres					= PlayerPrefs.GetInt("sizesphere");
+		else task6SizeSpheres					= 100;
 
 		switch(PlayerPrefs.GetInt("backgroundType"))
 		{

@@ -21,6 +21,7 @@ public class PopObjectTask1 : PopObject
 	/// </summary>
 	void Start () 
 	{
+		_alObjectSpawned.Clear();
 		if(!VariablesManipulation.bShadows)
 			GameObject.Find("Principal Light").GetComponents<Light> () [0].shadows = LightShadows.None;
 
@@ -41,7 +42,7 @@ public class PopObjectTask1 : PopObject
 					break;
 				}
 
-				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count-1);
+				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count);
 
 				//Create the instance of the object
 				GameObject goObject = (GameObject)(Instantiate (Task.Cube, GetPosObjectToSpawn(iOtherIndex), Quaternion.Euler (new Vector3 (0,0,0))));
@@ -80,7 +81,7 @@ public class PopObjectTask1 : PopObject
 					break;
 				}
 			
-				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count-1);
+				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count);
 
 				//Create the instance of the object
 				GameObject goObject = (GameObject)(Instantiate (Task.Cylindre,GetPosObjectToSpawn(iOtherIndex), Quaternion.Euler (new Vector3 (0,0,0))));
@@ -119,7 +120,7 @@ public class PopObjectTask1 : PopObject
 					break;
 				}
 			
-				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count-1);
+				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count);
 
 				//Create the instance of the object
 				GameObject goObject = (GameObject)(Instantiate (Task.Pentagone, GetPosObjectToSpawn(iOtherIndex), Quaternion.Euler (new Vector3 (0,0,0))));
@@ -158,7 +159,7 @@ public class PopObjectTask1 : PopObject
 					break;
 				}
 			
-				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count-1);
+				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count);
 
 				//Create the instance of the object
 				GameObject goObject = (GameObject)(Instantiate (Task.Rectangle, GetPosObjectToSpawn(iOtherIndex), Quaternion.Euler (new Vector3 (0,0,0))));
@@ -197,7 +198,7 @@ public class PopObjectTask1 : PopObject
 					break;
 				}
 			
-				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count-1);
+				int iOtherIndex = Random.Range(0, _alPosCanSpawn.Count);
 
 				//Create the instance of the object
 				GameObject goObject = (GameObject)(Instantiate (Task.Sphere, GetPosObjectToSpawn(iOtherIndex), Quaternion.Euler (new Vector3 (0,0,0))));

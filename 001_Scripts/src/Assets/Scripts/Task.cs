@@ -203,12 +203,12 @@ public abstract class Task : MonoBehaviour
                 {
                     if (child.tag == "RightHand")
                     {
-                        GameObject lightRay = (GameObject)Instantiate(laser, child.transform.position, new Quaternion(0, 0, 0, 0));
+                        GameObject lightRay = (GameObject)Instantiate(laser, child.transform.position, Quaternion.identity);
                         lightRay.transform.parent = child.transform;
                     }
                     if (child.tag == "LeftHand")
                     {
-                        GameObject lightRay = (GameObject)Instantiate(laser, child.transform.position, new Quaternion(0, 0, 0, 0));
+                        GameObject lightRay = (GameObject)Instantiate(laser, child.transform.position, Quaternion.identity);
                         lightRay.transform.parent = child.transform;
                     }
                 }

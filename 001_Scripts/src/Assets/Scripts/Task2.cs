@@ -141,7 +141,7 @@ public class Task2 : Task
 
 				if(VariablesManipulation.bRotation)
 				{
-					VariablesManipulation.AddData("Orientation Delta Y of "+Collision.goLeftCollider.name,Math.Abs(goNearestDestinationObject.transform.eulerAngles.y-Collision.goLeftCollider.transform.eulerAngles.y));
+					VariablesManipulation.AddData("Orientation Delta Y of "+Collision.goLeftCollider.name,Math.Abs(Mathf.DeltaAngle(goNearestDestinationObject.transform.eulerAngles.y,Collision.goLeftCollider.transform.eulerAngles.y)));
 				}
 				HandCollision.RemoveObjectLeftList();
 				PopObjectTask2.DestroyListObject(Collision.goLeftCollider);
@@ -160,13 +160,13 @@ public class Task2 : Task
 				float deltaY=Math.Abs(goNearestDestinationObject.transform.position.y-Collision.goRightCollider.transform.position.y);
 				float deltaZ=Math.Abs(goNearestDestinationObject.transform.position.z-Collision.goRightCollider.transform.position.z);
 				
-				VariablesManipulation.AddData("Delta X of "+Collision.goRightCollider.name,deltaX);
-				VariablesManipulation.AddData("Delta Y of "+Collision.goRightCollider.name,deltaY);
-				VariablesManipulation.AddData("Delta Z of "+Collision.goRightCollider.name,deltaZ);
+				VariablesManipulation.AddData("Position Delta X of "+Collision.goRightCollider.name,deltaX);
+				VariablesManipulation.AddData("Position Delta Y of "+Collision.goRightCollider.name,deltaY);
+				VariablesManipulation.AddData("Position Delta Z of "+Collision.goRightCollider.name,deltaZ);
 				
 				if(VariablesManipulation.bRotation)
 				{
-					VariablesManipulation.AddData("Orientation Delta Y of "+Collision.goRightCollider.name,Math.Abs(goNearestDestinationObject.transform.eulerAngles.y-Collision.goRightCollider.transform.eulerAngles.y));
+					VariablesManipulation.AddData("Orientation Delta Y of "+Collision.goRightCollider.name,Math.Abs(Mathf.DeltaAngle(goNearestDestinationObject.transform.eulerAngles.y,Collision.goRightCollider.transform.eulerAngles.y)));
 				}
 				HandCollision.RemoveObjectRightList();
 				PopObjectTask2.DestroyListObject(Collision.goRightCollider);

@@ -15,13 +15,13 @@ public class Raycasting : Collision
 	void Update()
 	{
 		//Check if the raycast is colliding witch something
-		if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out _rhHit))
+		if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out _rhHit) && _rhHit.collider.tag == "ElementSpawn")
 		{
 			//Change the color of the object when the ray is on
 			if(_rhHit.collider.tag == "ElementSpawn")
 			{
 				//Check if the right ray is not on an object yet
-				if(tag == "RightHand" && _rhHit.collider.gameObject != goRightCollider && !_bSelectingRight)
+				if(tag == "RightHand" && _rhHit.collider.gameObject != goRightCollider)
 				{
 					//Change the color
 					if(goRightCollider)
@@ -31,8 +31,8 @@ public class Raycasting : Collision
 							goRightCollider.renderer.material.color.g,goRightCollider.renderer.material.color.b, 1f);	                                                                                                                           goRightCollider.renderer.material.shader = Shader.Find("Bumped Specular");
 					}	
 
-					//Change the shader if the object right is null
-					if(!_bSelectingRight) goRightCollider = _rhHit.collider.gameObject;
+					//The object under the ray is the new right one
+					goRightCollider = _rhHit.collider.gameObject;
 
 					//Change color of tne new element
 					_rhHit.collider.renderer.material.color = new Color(goRightCollider.renderer.material.color.r,
@@ -46,7 +46,7 @@ public class Raycasting : Collision
 				}
 
 				//Check if the left ray is not on an object yet
-				else if(tag == "LeftHand" && _rhHit.collider.gameObject != goLeftCollider && !_bSelectingLeft)
+				else if(tag == "LeftHand" && _rhHit.collider.gameObject != goLeftCollider)
 				{
 					//Change the color
 					if(goLeftCollider)
@@ -57,8 +57,8 @@ public class Raycasting : Collision
 						goLeftCollider.renderer.material.shader = Shader.Find("Bumped Specular");
 					}	
 
-					//Change the shader if the object left is null
-					if(!_bSelectingLeft) goLeftCollider = _rhHit.collider.gameObject;
+					//The object under the ray is the new left one
+					goLeftCollider = _rhHit.collider.gameObject;
 
 					//Change color of tne new element
 					_rhHit.collider.renderer.material.color = new Color(goLeftCollider.renderer.material.color.r,

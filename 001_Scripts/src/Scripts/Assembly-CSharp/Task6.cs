@@ -39,7 +39,7 @@ public class Task6 : Task {
 		goObject.transform.tag = ("ElementSpawn");
 		goObject.renderer.material.color = new Color(0.06666667f, 0.8235294f, 0.8235294f, 0.7372549f);
 		goObject.rigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
-		currentSphere = (int)UnityEngine.Random.Range(0.0f, (float)tabSpheres.Length - 1);
+		currentSphere = UnityEngine.Random.Range(0, tabSpheres.Length);
 		tabSpheres [currentSphere].renderer.material.color = new Color (0.47058824f, 0.0f, 0.0f);
 	}
 	

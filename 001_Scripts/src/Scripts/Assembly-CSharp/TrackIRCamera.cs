@@ -89,9 +89,12 @@ public class TrackIRCamera : MonoBehaviour
             
             Debug.Log("Closing Process");
             
+            if (!trackIRProcess.WaitForExit(5000))
+                trackIRProcess.Kill();
             trackIRProcess.WaitForExit();
 
             Debug.Log("Closed !" + trackIRProcess.ExitTime);
+            trackIRProcess.Dispose();
         }
 
         void Update()
@@ -103,7 +106,7 @@ public class TrackIRCamera : MonoBehaviour
 				Vector3 v3Angles = new Vector3(data.fNPPitch, -data.fNPYaw, data.fNPRoll*2);
 				
 				Camera.main.transform.position = _v3InitCamera + v3Position*positionReductionFactor;
-				this.camera.transform.rotation = new Quaternion((v3Angles.x * rotationReductionFactor) + (_v3InitCameraRot.x), (v3Angles.y * rotationReductionFactor) + (_v3InitCameraRot.y), (v3Angles.z * rotationReductionFactor) + (_v3InitCameraRot.z), 1);
+				this.camera.transform.rotation = _v3InitCameraRot * new Quaternion(v3Angles.x * rotationReductionFactor, v3Angles.y * rotationReductionFactor, v3Angles.z * rotationReductionFactor, 1);
             }
         }
 

@@ -21,7 +21,7 @@ public class Choix_Scene : MonoBehaviour {
 
 	void Start () {
 	
-		_fAngleBetweenObject = 360 / scenes.Length;
+		_fAngleBetweenObject = 360f / scenes.Length;
 			
 		for(int iIndexTask = 0 ; iIndexTask < scenes.Length ; iIndexTask++){
 			// Instantiation de l'objet
