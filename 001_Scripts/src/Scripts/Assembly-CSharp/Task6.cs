@@ -29,10 +29,10 @@ public class Task6 : Task {
 		goObject.transform.localScale = new Vector3 (0.05f*VariablesManipulation.task6SizeSpheres/100,0.05f*VariablesManipulation.task6SizeSpheres/100,0.05f*VariablesManipulation.task6SizeSpheres/100);
 		for(int i = 0 ; i < VariablesManipulation.task6NbSpheres ; i++)
 		{
-			x = goObject.transform.position.x + Math.Cos((double)2.0 * pi * i / VariablesManipulation.task6NbSpheres)*0.125;
-			y = goObject.transform.position.y + Math.Sin((double)2.0 * pi * i / VariablesManipulation.task6NbSpheres)*0.125;
+			x = goObject.transform.position.x + Math.Cos(2.0 * pi * i / VariablesManipulation.task6NbSpheres)*0.125;
+			y = goObject.transform.position.y + Math.Sin(2.0 * pi * i / VariablesManipulation.task6NbSpheres)*0.125;
 			Debug.Log("i" + i + " = (" + x + " ; " + y + ") -" + (360 * i/VariablesManipulation.task6NbSpheres) + " degres-");
-            tabSpheres[i] = (GameObject)Instantiate(goObject, new Vector3((float)x, (float)y, 0.1f), new Quaternion(0, 0, 0, 1));
+            tabSpheres[i] = (GameObject)Instantiate(goObject, new Vector3((float)x, (float)y, 0.1f), Quaternion.identity);
 			tabSpheres[i].AddComponent<collisionTask6>();
 			tabSpheres[i].renderer.material.color = new Color(1.0f, 1.0f, 1.0f);
 		}

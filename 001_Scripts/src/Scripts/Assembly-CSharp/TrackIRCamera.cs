@@ -242,11 +242,11 @@ public class TrackIRCamera : MonoBehaviour
                     // Update the camera's fieldOfView dependent on its aspect
                     if (this.camera.aspect >= 1.0)
                     {
-                        this.camera.fieldOfView = 57.29578f * Mathf.Atan(((bottomRight - bottomLeft).magnitude + (topLeft - bottomLeft).magnitude) / va.magnitude);
+                        this.camera.fieldOfView = Mathf.Rad2Deg * Mathf.Atan(((bottomRight - bottomLeft).magnitude + (topLeft - bottomLeft).magnitude) / va.magnitude);
                     }
                     else
                     {
-                        this.camera.fieldOfView = 57.29578f / (this.camera.aspect) * Mathf.Atan(((bottomRight - bottomLeft).magnitude + (topLeft - bottomLeft).magnitude) / va.magnitude);
+                        this.camera.fieldOfView = Mathf.Rad2Deg / (this.camera.aspect) * Mathf.Atan(((bottomRight - bottomLeft).magnitude + (topLeft - bottomLeft).magnitude) / va.magnitude);
                     }
                 }
             }
