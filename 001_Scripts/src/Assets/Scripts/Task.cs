@@ -309,25 +309,25 @@ public abstract class Task : MonoBehaviour
         switch(iSplitArea)
         {
             case 0:
-            Origin.transform.localScale = Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z / 2);
+            Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z / 2);
             Origin.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z + Origin.transform.localScale.z/2);
             Destination.transform.localScale = Origin.transform.localScale;
             Destination.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z - Destination.transform.localScale.z/2);
             break;
             case 1:
-            Origin.transform.localScale = Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z / 2);
+            Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z / 2);
             Origin.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z - Origin.transform.localScale.z/2);
             Destination.transform.localScale = Origin.transform.localScale;
             Destination.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z + Destination.transform.localScale.z/2);
             break;
             case 2:
-            Origin.transform.localScale = Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x / 2, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z);
+            Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x / 2, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z);
             Origin.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x - Origin.transform.localScale.x/2, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z);
             Destination.transform.localScale = Origin.transform.localScale;
             Destination.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x + Origin.transform.localScale.x/2, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z);
             break;
             case 3:
-            Origin.transform.localScale = Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x / 2, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z);
+            Origin.transform.localScale = new Vector3(AreaGlobal.gameObject.transform.localScale.x / 2, AreaGlobal.gameObject.transform.localScale.y, AreaGlobal.gameObject.transform.localScale.z);
             Origin.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x + Origin.transform.localScale.x/2, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z);
             Destination.transform.localScale = Origin.transform.localScale;
             Destination.transform.position = new Vector3(AreaGlobal.gameObject.transform.position.x - Origin.transform.localScale.x/2, AreaGlobal.gameObject.transform.position.y, AreaGlobal.gameObject.transform.position.z);
