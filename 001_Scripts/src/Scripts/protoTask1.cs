@@ -8,7 +8,6 @@ public class protoTask1 : Task {
 	void Start () {
 		InitTask();
 	
-		GameObject goKey = GameObject.Find("protoKey");
 		Debug.Log("Task4 : hydra is " + VariablesManipulation.bRazerHydra);
 	}
 	

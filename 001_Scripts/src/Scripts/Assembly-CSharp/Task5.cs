@@ -67,8 +67,6 @@ public class Task5 : Task {
 			Task.setEndTask(true);
 		}
 
-        GameObject objectToMove = GameObject.Find("Object");
-
         if (Application.loadedLevelName != VariablesManipulation.sSceneName)
         {
             Application.LoadLevel(VariablesManipulation.sSceneName);

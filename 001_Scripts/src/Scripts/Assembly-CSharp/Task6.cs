@@ -71,7 +71,6 @@ public class Task6 : Task {
 		{
 			Task.setEndTask(true);
 		}
-		GameObject objectToMove = GameObject.Find("Object");
 		
 		if (Application.loadedLevelName != VariablesManipulation.sSceneName)
 		{
